@@ -57,7 +57,7 @@ public class StomacController : MonoBehaviour
         // levels above 5 get no sound, but the gas still resets.
         if(curGazLevel == 1)
         {
-            enemy.FartInTheAir(FART_SOUND_LEVEL.LOW);
+            enemy.FartInTheAir(FART_SOUND_LEVEL.SMALL);
             AudioManager.Instance.Play(AudioManager.Instance.littleFart);
         }
 
