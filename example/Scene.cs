@@ -51,7 +51,7 @@ public static class Scene
         Set(enemy, "windowOpeningInterruptions", new[] { "What is that smell?", "Some fresh air, better." });
         Set(enemy, "spitInterruptions", new[] { "My face! I must wash." });
 
-        SpriteRenderer window = Place("Window", -25, 0).gameObject.AddComponent<SpriteRenderer>();
+        SpriteRenderer window = Place("Window", -25, 10).gameObject.AddComponent<SpriteRenderer>();
         window.sprite = new Sprite("window");
         window.GetComponent<Collider>().enabled = false;
         Set(enemy, "windowCollider", window.GetComponent<Collider>());
@@ -64,7 +64,7 @@ public static class Scene
             Set(enemy, sprite, new Sprite(sprite));
         Set(enemy, "paintingRender", painting);
         Place("Safe", -20, 25);
-        Place("Plate", 25, 0);
+        Place("Plate", 25, -10);
         Place("Glass", 25, 20);
         Place("ArrowUp", -10, 0);
         Place("ArrowDown", 10, 0);
