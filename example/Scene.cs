@@ -72,7 +72,9 @@ public static class Scene
         Place("ArrowRight", 0, 10);
 
         CameraController cam = Add<CameraController>("Camera");
-        Set(cam, "cam", cam.gameObject.AddComponent<Camera>());
+        Camera view = cam.gameObject.AddComponent<Camera>();
+        view.enabled = false;
+        Set(cam, "cam", view);
         Set(cam, "screenLight", cam.gameObject.AddComponent<Light>());
         Set(cam, "interractibleLayers", (LayerMask)(1 << InterractibleLayer));
         foreach (string[] n in new[] { new[] { "plate", "Plate" }, new[] { "glass", "Glass" }, new[] { "painting", "Painting" },
@@ -93,7 +95,9 @@ public static class Scene
             Set(stomac, sprites, Sprites(sprites, 6));
         Set(stomac, "enemy", enemy);
         EyeController eyes = Add<EyeController>("Eyes");
-        Set(eyes, "blur", cam.gameObject.AddComponent<BlurOptimized>());
+        BlurOptimized blur = cam.gameObject.AddComponent<BlurOptimized>();
+        blur.enabled = false;
+        Set(eyes, "blur", blur);
 
         PlayerController player = Add<PlayerController>("Player");
         foreach (FieldInfo f in typeof(PlayerController).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
@@ -129,10 +133,12 @@ public static class Scene
         EndScreenController endScreen = Add<EndScreenController>("EndScreen");
         Checkboxes(endScreen, "End screen ");
 
+        Camera crCamera = Add<Camera>("CR camera");
+        Camera endCamera = Add<Camera>("End camera");
         GameManager game = Add<GameManager>("GameManager");
         foreach (object[] v in new[] { new object[] { "enemy", enemy }, new object[] { "player", player },
-            new object[] { "restaurantCamera", cam }, new object[] { "crCamera", Add<Camera>("CR camera") },
-            new object[] { "endCamera", Add<Camera>("End camera") }, new object[] { "heart", heart },
+            new object[] { "restaurantCamera", cam }, new object[] { "crCamera", crCamera },
+            new object[] { "endCamera", endCamera }, new object[] { "heart", heart },
             new object[] { "heartButton", Get(player, "heartButton") }, new object[] { "lungs", lungs },
             new object[] { "eyes", eyes }, new object[] { "endScreen", endScreen } })
             Set(game, (string)v[0], v[1]);
