@@ -103,31 +103,26 @@ public static class Scene
         foreach (FieldInfo f in typeof(PlayerController).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
             if (f.FieldType == typeof(ButtonController))
                 f.SetValue(player, Button(f.Name));
-        foreach (object[] v in new[] { new object[] { "cam", cam }, new object[] { "enemy", enemy }, new object[] { "heart", heart },
-            new object[] { "lungs", lungs }, new object[] { "stomac", stomac }, new object[] { "eyes", eyes } })
-            Set(player, (string)v[0], v[1]);
+        Set(player, "cam", cam, "enemy", enemy, "heart", heart,
+            "lungs", lungs, "stomac", stomac, "eyes", eyes);
         player.lookAtEnemyAngles = new Vector2(0, 0);
         foreach (string button in new[] { "actionButton", "chewButton", "lungsButton", "spitButton", "yesButton", "noButton",
             "smileButton", "laughButton", "sadButton", "cryButton" })
             Set(enemy, button, Get(player, button));
         foreach (string arrow in new[] { "Up", "Down", "Left", "Right" })
             Set(enemy, arrow.ToLower() + "Button", Get(player, "arrow" + arrow + "Button"));
-        foreach (object[] v in new[] { new object[] { "lungs", lungs }, new object[] { "eyes", eyes }, new object[] { "player", player } })
-            Set(enemy, (string)v[0], v[1]);
+        Set(enemy, "lungs", lungs, "eyes", eyes, "player", player);
 
         WarningLightController[] warnings = new WarningLightController[2];
         for (int i = 0; i < warnings.Length; i++)
         {
             warnings[i] = Add<WarningLightController>("Warning light " + (i + 1));
-            Set(warnings[i], "sLight", warnings[i].gameObject.AddComponent<Light>());
-            Set(warnings[i], "sRenderer", warnings[i].gameObject.AddComponent<SpriteRenderer>());
-            Set(warnings[i], "lights", Sprites("lights", 3));
-            Set(warnings[i], "state00LightColor", new Color(1, 1, 1));
-            Set(warnings[i], "state01LightColor", new Color(1, 0, 0));
-            Set(warnings[i], "state02LightColor", new Color(0.3f, 0, 0));
+            Set(warnings[i], "sLight", warnings[i].gameObject.AddComponent<Light>(),
+                "sRenderer", warnings[i].gameObject.AddComponent<SpriteRenderer>(), "lights", Sprites("lights", 3),
+                "state00LightColor", new Color(1, 1, 1), "state01LightColor", new Color(1, 0, 0),
+                "state02LightColor", new Color(0.3f, 0, 0));
         }
-        Set(lightManager, "lights", warnings);
-        Set(lightManager, "enemy", enemy);
+        Set(lightManager, "lights", warnings, "enemy", enemy);
 
         Checkboxes(Add<ChecklistController>("Checklist"), "Checklist ");
         EndScreenController endScreen = Add<EndScreenController>("EndScreen");
@@ -136,12 +131,11 @@ public static class Scene
         Camera crCamera = Add<Camera>("CR camera");
         Camera endCamera = Add<Camera>("End camera");
         GameManager game = Add<GameManager>("GameManager");
-        foreach (object[] v in new[] { new object[] { "enemy", enemy }, new object[] { "player", player },
-            new object[] { "restaurantCamera", cam }, new object[] { "crCamera", crCamera },
-            new object[] { "endCamera", endCamera }, new object[] { "heart", heart },
-            new object[] { "heartButton", Get(player, "heartButton") }, new object[] { "lungs", lungs },
-            new object[] { "eyes", eyes }, new object[] { "endScreen", endScreen } })
-            Set(game, (string)v[0], v[1]);
+        Set(game, "enemy", enemy, "player", player,
+            "restaurantCamera", cam, "crCamera", crCamera,
+            "endCamera", endCamera, "heart", heart,
+            "heartButton", Get(player, "heartButton"), "lungs", lungs,
+            "eyes", eyes, "endScreen", endScreen);
     }
 
     private static T Add<T>(string name) where T : Component
@@ -149,10 +143,12 @@ public static class Scene
         return new GameObject(name).AddComponent<T>();
     }
 
-    /// <summary>Sets a field by name, as the scene file would.</summary>
-    private static void Set(object target, string field, object value)
+    /// <summary>Sets fields by name, given as name, value, name, value..., as the scene file would.</summary>
+    private static void Set(object target, params object[] fieldsAndValues)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            target.GetType().GetField((string)fieldsAndValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .SetValue(target, fieldsAndValues[i + 1]);
     }
 
     private static object Get(object target, string field)

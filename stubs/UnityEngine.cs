@@ -143,7 +143,7 @@ namespace UnityEngine
             if (!methods.TryGetValue((GetType(), method), out MethodInfo m))
                 methods[(GetType(), method)] = m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (m != null)
-                m.Invoke(this, null);
+                m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
     }
 
@@ -231,11 +231,11 @@ namespace UnityEngine
                     if (!b.started && Runs(b))
                     {
                         b.started = true;
-                        Invoke(b, "Start");
+                        b.Call("Start");
                     }
                 foreach (MonoBehaviour b in behaviours.ToArray())
                     if (b.started && Runs(b))
-                        Invoke(b, "Update");
+                        b.Call("Update");
                 foreach (Coroutine c in coroutines.ToArray())
                 {
                     if (c.done || c.owner.destroyed || !c.owner.gameObject.activeSelf)
@@ -251,12 +251,6 @@ namespace UnityEngine
         private static bool Runs(MonoBehaviour b)
         {
             return !b.destroyed && b.enabled && b.gameObject.activeSelf;
-        }
-
-        private static void Invoke(MonoBehaviour b, string method)
-        {
-            try { b.Call(method); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
 
         internal static void DestroyAll()
