@@ -60,6 +60,10 @@ public class CameraController : MonoBehaviour
         // returns in 0..360, so a tilt of -10 would read back as 350 and break the clamps.
         curUpDownAngle = transform.rotation.eulerAngles.x;
         curLeftRightAngle = transform.rotation.eulerAngles.y;
+        if (curUpDownAngle > 180)
+            curUpDownAngle -= 360;
+        if (curLeftRightAngle > 180)
+            curLeftRightAngle -= 360;
     }
 
     public void StartCamera()

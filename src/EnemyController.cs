@@ -373,6 +373,11 @@ public class EnemyController : MonoBehaviour
                                 player.LookAt(player.lookAtEnemyAngles);
                         }
 
+                        // A mood option that started the kill sequence leaves the text and the
+                        // dialogue to it.
+                        if (mood <= 0)
+                            return;
+
                         // Set before Next so the next frame only waits for this line's reading
                         // time.
                         prevWasDialogue = true;
@@ -809,6 +814,9 @@ public class EnemyController : MonoBehaviour
             text.text = spitInterruptions[0];
         }
         ChangeMood(MOOD_CHANGE.LESS);
+        // A spit that starts the kill sequence leaves the boss, the text and the guard to it.
+        if (mood <= 0)
+            yield break;
         ChangeFace("FACE_22");
         yield return new WaitForSeconds(text.text.Length * dialogueDurationFactor);
 

@@ -43,4 +43,31 @@ public class RuleTests
         Assert.True(EndScreenShown);
         Assert.False(Done(OBJECTIVE.GET_OUT_ALIVE));
     }
+
+    [Fact]
+    public void KillSequenceKeepsTheBossAndTheTextWhenADialogueLineOrASpitInTheFaceStartsIt()
+    {
+        Play play = Started();
+        play.Press(new string('e', 15));
+        play.Walk("NO");
+        play.Press("w");
+        play.Wait(0.1f);
+        Assert.Equal("Enough.", Says);
+        play.Until(() => EndScreenShown, 30);
+        Assert.DoesNotContain("Boss says: Honest. And foolish.", play.Output);
+
+        play = Started();
+        play.Press(new string('e', 18));
+        play.Look(25, 20);
+        play.Press("a");
+        play.Until(() => !Here, 5);
+        play.Until(() => Here, 20);
+        play.Press("l");
+        play.Wait(0.1f);
+        Assert.Equal("Enough.", Says);
+        Assert.Equal("faces[3]", SpriteOf("Boss"));
+        play.Until(() => EndScreenShown, 30);
+        Assert.DoesNotContain("Boss: hidden", play.Output);
+        Assert.DoesNotContain("Boss: shown", play.Output);
+    }
 }
