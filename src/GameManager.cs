@@ -68,14 +68,14 @@ public class GameManager : Singleton<GameManager>
 
     public void EndScreen()
     {
-        StartCoroutine(CoEnScreen());
+        StartCoroutine(CoEndScreen());
     }
 
     /// <summary>
     /// Called on every ending, including survival, so player.Kill runs there too; 3 seconds pass
     /// before switching to the end camera.
     /// </summary>
-    private IEnumerator CoEnScreen()
+    private IEnumerator CoEndScreen()
     {
         player.Kill();
         yield return new WaitForSeconds(3);
