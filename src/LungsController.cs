@@ -98,7 +98,7 @@ public class LungsController : MonoBehaviour
     /// <summary>
     /// Flips direction and takes an immediate step; the timer reset delays the next automatic step.
     /// </summary>
-    public void InpireExhale()
+    public void InspireExhale()
     {
         if (locked)
             return;

@@ -150,7 +150,7 @@ public class PlayerController : MonoBehaviour
         {
             lungsButton.PushButton();
 
-            lungs.InpireExhale();
+            lungs.InspireExhale();
             // The guest also reacts to visible body actions, not only to spoken answers.
             enemy.Answer(ANSWER.LUNGS);
 
