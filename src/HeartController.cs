@@ -38,7 +38,7 @@ public class HeartController : MonoBehaviour
         if (curBloodTime >= bloodDuration)
         {
             curBloodTime = 0;
-            LooseBlood();
+            LoseBlood();
         }
 
         // Warning lights switch only on a change of state: on at level 0 or 1, off above it.
@@ -73,7 +73,7 @@ public class HeartController : MonoBehaviour
         AudioManager.Instance.Play(AudioManager.Instance.heart);
     }
 
-    public void LooseBlood()
+    public void LoseBlood()
     {
         if (locked)
             return;
