@@ -423,7 +423,7 @@ public class EnemyController : MonoBehaviour
     //-- INTERRUPTIONS --
 
     //Boss kills the Player if he's in a bad mood
-    #region Awe Interruptions
+    #region Kill Interruptions
     private IEnumerator CoKillInterruption()
     {
         player.LookAt(player.lookAtEnemyAngles);
