@@ -232,8 +232,8 @@ public class CameraController : MonoBehaviour
     public INTERRACTIBLE GetInterractibleObjectInSight()
     {
         RaycastHit hit;
-        // Ray reaches 50 units and only hits interractibleLayers; glass and window are matched
-        // elsewhere but only the plate, glass and safe give a result here.
+        // Ray reaches 50 units and only hits interractibleLayers; only the plate, glass and safe
+        // give a result here, the painting and window are matched in Update.
         if (Physics.Raycast(transform.position, transform.forward, out hit, 50, interractibleLayers))
         {
             if (hit.collider.name == plateObjectName)
